@@ -643,11 +643,9 @@ namespace RalvoVan.HashManaged
             switch (outputFormat)
             {
                 case OutputFormat.Base32:
-                    // ToUpper changes Base64 output. Base64 is case-sensitive, so the text cannot
-                    // be decoded back to the same bytes.
                     return Base32.ToBase32String(bytOut).ToUpper();
                 case OutputFormat.Base64:
-                    return Convert.ToBase64String(bytOut).ToUpper();
+                    return Convert.ToBase64String(bytOut);
                 case OutputFormat.Hex:
                     return Encoding.ASCII.GetString(Hex.Encode(bytOut)).ToUpper();
             }
