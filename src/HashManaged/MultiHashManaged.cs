@@ -43,7 +43,8 @@ namespace RalvoVan.HashManaged
                 foreach (var hasher in _hashers)
                 {
                     hasher.TransformFinalBlock(new byte[0], 0, 0);
-                    digest.Write(hasher.Hash, 0, hasher.Hash.Length);
+                    var hash = hasher.Hash;
+                    digest.Write(hash, 0, hash.Length);
                 }
                 return digest.ToArray();
             }
