@@ -406,13 +406,11 @@ namespace RalvoVan.HashManaged
 
             this._hashAlgorithm = GetHashAlgorithm(_hashMethod, key);
 
-            var fs = GetFileStreamRead(file2Hash.FullName);
-            // If ComputeHash throws, the stream is not closed here and stays open until it is
-            // finalized.
-            var ret = _hashAlgorithm.ComputeHash(fs);
-            fs.Close();
-
-            return FormatHash(ret, outputFormat);
+            using (var fs = GetFileStreamRead(file2Hash.FullName))
+            {
+                var ret = _hashAlgorithm.ComputeHash(fs);
+                return FormatHash(ret, outputFormat);
+            }
         }
 
         private static FileStream GetFileStreamRead(string pathName)
@@ -439,11 +437,11 @@ namespace RalvoVan.HashManaged
             // As with the byte overload, the digest order follows the hashers array.
             this._hashAlgorithm = new MultiHashManaged(hashers);
 
-            var fs = GetFileStreamRead(file2Hash.FullName);
-            var ret = _hashAlgorithm.ComputeHash(fs);
-            fs.Close();
-
-            return FormatHash(ret, outputFormat);
+            using (var fs = GetFileStreamRead(file2Hash.FullName))
+            {
+                var ret = _hashAlgorithm.ComputeHash(fs);
+                return FormatHash(ret, outputFormat);
+            }
         }
 
         /// <summary>
