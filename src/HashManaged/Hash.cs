@@ -330,10 +330,7 @@ namespace RalvoVan.HashManaged
             // between calls.
             this._hashAlgorithm = GetHashAlgorithm(_hashMethod, key);
 
-            var passBytes = byte2Hash;
-            // The result is the concatenation of each hasher's digest in array order, so changing
-            // the order changes the output.
-            var bytOut = _hashAlgorithm.ComputeHash(passBytes);
+            var bytOut = _hashAlgorithm.ComputeHash(byte2Hash);
             return FormatHash(bytOut, outputFormat);
         }
 
@@ -352,8 +349,7 @@ namespace RalvoVan.HashManaged
             // driven by this object for the call.
             this._hashAlgorithm = new MultiHashManaged(hashers);
 
-            var passBytes = byte2Hash;
-            var bytOut = _hashAlgorithm.ComputeHash(passBytes);
+            var bytOut = _hashAlgorithm.ComputeHash(byte2Hash);
             return FormatHash(bytOut, outputFormat);
         }
 
@@ -417,8 +413,7 @@ namespace RalvoVan.HashManaged
         {
             // FileShare.Read lets other readers open the file while it is hashed but blocks
             // writers, so the content cannot change under the digest.
-            var fs = new System.IO.FileStream(pathName, System.IO.FileMode.Open, System.IO.FileAccess.Read, FileShare.Read);
-            return fs;
+            return new System.IO.FileStream(pathName, System.IO.FileMode.Open, System.IO.FileAccess.Read, FileShare.Read);
         }
 
         /// <summary>
