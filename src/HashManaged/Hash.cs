@@ -110,21 +110,21 @@ namespace RalvoVan.HashManaged
             _hashMethod = hashMethod;
         }
 
-        #region Contructor
+        #region Constructor
 
         /// <summary>
         /// Only the method is stored here; no algorithm object exists until a hash is computed.
         /// </summary>
-        public Hash(HashAlgoMethod encodedMethod)
+        public Hash(HashAlgoMethod hashMethod)
         {
-            SetHashMethod(encodedMethod);
+            SetHashMethod(hashMethod);
         }
         #endregion
 
         #region Calculate Hash Method
 
         /// <summary>
-        /// Create a Hash Alogrithm Instance given the Hasher method.
+        /// Create a Hash Algorithm Instance given the Hasher method.
         /// </summary>
         /// <param name="hashMethod">Hash Method to use</param>
         /// <param name="key">Key to use for keyed hashing - when it doesn't matter can be null</param>
